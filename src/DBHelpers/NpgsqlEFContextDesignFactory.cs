@@ -12,6 +12,10 @@ namespace Sellerix.Authorization.Web.DAL.Repository.NpgsqlEF.Core.DBHelpers
 	/// </summary>
 	public class NpgsqlEFContextDesignFactory : NpgsqlEFContextWithJsonConfigDesignFactory<NpgsqlEFContext>
 	{
+		// EF's tools make the factory with Activator.CreateInstance, which needs this constructor.
+		public NpgsqlEFContextDesignFactory()
+			: this("__EFMigrationsHistory", "dbo") { }
+
 		//Please do not delete this constructor
 		public NpgsqlEFContextDesignFactory(string migrationHistoryName = "__EFMigrationsHistory", string migrationHistorySchema = "dbo")
 			: this("DefaultConnection", migrationHistoryName, migrationHistorySchema) { }

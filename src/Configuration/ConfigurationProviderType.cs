@@ -1,0 +1,7 @@
+namespace Sellerix.Configuration;
+
+public enum ConfigurationProviderType
+{
+	Json,
+	EnvironmentVariables,
+}
